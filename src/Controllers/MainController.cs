@@ -37,6 +37,8 @@ namespace AutoUpdater.Controllers
             _checkController = new CheckController(this, _scannerManager, _settingsConfigurator);
             _settingsController = new SettingsController(_settingsConfigurator);
             _settingsController.SettingsChanged += DoBySettings;
+            // The settings were loaded before this subscription, so they are applied once here.
+            _settingsController.InvokeSettingsChanged();
         }
 
         private void DoBySettings(object sender, EventArgs<Settings> e)

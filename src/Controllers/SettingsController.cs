@@ -28,7 +28,7 @@ namespace AutoUpdater.Controllers
 
         /// <summary>
         /// Settings are loaded here, before any caller can subscribe, so this first change event
-        /// reaches no listener.
+        /// reaches no listener; MainController raises it again once it has subscribed.
         /// </summary>
         public SettingsController(SettingsConfigurator settingsConfigurator)
         {
