@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using AutoUpdater.Controllers;
+using AutoUpdater.Library.Scanners;
+using AutoUpdater.Library.Settings;
+using Xunit;
+
+namespace AutoUpdater.Tests
+{
+    public class CheckTests : IDisposable
+    {
+        private readonly int _port = FreePort();
+        private readonly CheckController _checkController;
+        private readonly SettingsConfigurator _settingsConfigurator;
+
+        public CheckTests()
+        {
+            TestSettings.Set("http://127.0.0.1:" + _port + "/updates/", "");
+            _settingsConfigurator = new SettingsConfigurator();
+            var registry = new TestRegistry { LocalMachine = new TestRegistryKey("Demo", "1.0") };
+            _checkController = new CheckController(null, new ScannerManager(registry, _settingsConfigurator), _settingsConfigurator);
+        }
+
+        public void Dispose()
+        {
+            _checkController.Dispose();
+            TestSettings.Set(null, "");
+        }
+
+        [Fact]
+        public async Task CheckPostsTheSoftwareAndResolvesThePageAddress()
+        {
+            using (var listener = Listen())
+            {
+                Task<string> posted = AnswerOnce(listener, "/updates/page/7\n");
+
+                string url = _checkController.Check();
+
+                Assert.Equal("http://127.0.0.1:" + _port + "/updates/page/7", url);
+                Assert.Equal("software=[{\"name\":\"Demo\",\"client_version\":\"1.0\"}]", Uri.UnescapeDataString(await posted));
+                // The background check asks again only a day after this time.
+                Assert.True(DateTime.Now - new SettingsConfigurator().GetLastCheckTime() < TimeSpan.FromMinutes(1));
+            }
+        }
+
+        [Fact]
+        public void BlankAnswerMeansNothingIsNewer()
+        {
+            using (var listener = Listen())
+            {
+                AnswerOnce(listener, " ");
+                Assert.Null(_checkController.Check());
+            }
+        }
+
+        [Fact]
+        public void ClosedPortGivesWebException()
+        {
+            Assert.Throws<WebException>(() => _checkController.Check());
+        }
+
+        private HttpListener Listen()
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + _port + "/updates/");
+            listener.Start();
+            return listener;
+        }
+
+        private static Task<string> AnswerOnce(HttpListener listener, string answer)
+        {
+            return Task.Run(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+                return body;
+            });
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
