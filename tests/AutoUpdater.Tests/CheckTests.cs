@@ -15,14 +15,13 @@ namespace AutoUpdater.Tests
     {
         private readonly int _port = FreePort();
         private readonly CheckController _checkController;
-        private readonly SettingsConfigurator _settingsConfigurator;
 
         public CheckTests()
         {
             TestSettings.Set("http://127.0.0.1:" + _port + "/updates/", "");
-            _settingsConfigurator = new SettingsConfigurator();
+            var settingsConfigurator = new SettingsConfigurator();
             var registry = new TestRegistry { LocalMachine = new TestRegistryKey("Demo", "1.0") };
-            _checkController = new CheckController(null, new ScannerManager(registry, _settingsConfigurator), _settingsConfigurator);
+            _checkController = new CheckController(null, new ScannerManager(registry, settingsConfigurator), settingsConfigurator);
         }
 
         public void Dispose()
