@@ -148,13 +148,13 @@ namespace AutoUpdater.Views
         public void ShowAvailableUpdatesMessage(string availableUpdatesUrl)
         {
             _availableUpdatesUrl = availableUpdatesUrl;
-            // The click handler is attached per balloon and detached on close, so a click only
-            // opens the URL of the balloon that was shown.
+            // The click handler is attached per balloon and detached on close or click, so a click
+            // only opens the URL of the balloon that was shown.
             _sysTrayIcon.BalloonTipClicked += OpenCheckMessage;
             ShowMessage(Resources.AvailableUpdatesTitle, Resources.AvailableUpdatesMessage, ToolTipIcon.Info);
 
             // Each call adds one more pair of handlers; RemoveBalloonHandler removes one pair per
-            // close.
+            // close or click.
             _sysTrayIcon.BalloonTipClosed += RemoveBalloonHandler;
         }
 
@@ -166,6 +166,7 @@ namespace AutoUpdater.Views
 
         private void OpenCheckMessage(object sender, EventArgs eventArgs)
         {
+            RemoveBalloonHandler(sender, eventArgs);
             BrowserHelper.Start(_availableUpdatesUrl);
         }
 

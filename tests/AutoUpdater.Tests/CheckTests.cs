@@ -1,12 +1,17 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using AutoUpdater.Controllers;
 using AutoUpdater.Library.Scanners;
 using AutoUpdater.Library.Settings;
+using AutoUpdater.Views;
 using Xunit;
 
 namespace AutoUpdater.Tests
@@ -60,6 +65,28 @@ namespace AutoUpdater.Tests
         public void ClosedPortGivesWebException()
         {
             Assert.Throws<WebException>(() => _checkController.Check());
+        }
+
+        [Fact]
+        public void UpdatesBalloonOpensThePageOnlyForItsOwnClick()
+        {
+            // The page address is an executable file here, which Mono starts in place of a browser.
+            string page = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(page, "#!/bin/sh\necho opened >> " + page + ".log\n");
+            Process.Start("chmod", "+x " + page).WaitForExit();
+            using (var mainForm = new MainForm(null))
+            {
+                var trayIcon = (NotifyIcon)typeof(MainForm).GetField("_sysTrayIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainForm);
+                MethodInfo balloonClicked = typeof(NotifyIcon).GetMethod("OnBalloonTipClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                mainForm.ShowAvailableUpdatesMessage(page);
+                // Windows reports a click on the balloon without closing it; the second click is a later balloon's.
+                balloonClicked.Invoke(trayIcon, new object[] { EventArgs.Empty });
+                balloonClicked.Invoke(trayIcon, new object[] { EventArgs.Empty });
+                Thread.Sleep(2000);
+
+                Assert.Equal(new[] { "opened" }, File.ReadAllLines(page + ".log"));
+            }
         }
 
         private HttpListener Listen()
