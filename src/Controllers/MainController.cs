@@ -76,8 +76,7 @@ namespace AutoUpdater.Controllers
             // The animation starts here on the UI thread; the check runs asynchronously and the
             // icon is reset through StopIconAnimation.
             _mainForm.StartIconAnimation();
-            ExceptionHelper exceptionHelper = new ExceptionHelper();
-            exceptionHelper.DoAsyncSafeMethod(this, _checkController.Execute);
+            new ExceptionHelper().DoAsyncSafeMethod(this, _checkController.Execute);
         }
 
         public void PeriodicallyCheck()
@@ -110,17 +109,15 @@ namespace AutoUpdater.Controllers
 
         public void Dispose()
         {
+            // Each child is checked for null because Initialize may have failed part way under
+            // DoSafeMethod.
+            if (_aboutController != null) _aboutController.Dispose();
+            if (_checkController != null) _checkController.Dispose();
+            if (_settingsController != null)
             {
-                // Each child is checked for null because Initialize may have failed part way under
-                // DoSafeMethod.
-                if (_aboutController != null) _aboutController.Dispose();
-                if (_checkController != null) _checkController.Dispose();
-                if (_settingsController != null)
-                {
-                    _settingsController.Dispose();
-                }
-                if (_mainForm != null) _mainForm.Dispose();
+                _settingsController.Dispose();
             }
+            if (_mainForm != null) _mainForm.Dispose();
         }
 
         public void OpenPortal()
