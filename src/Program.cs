@@ -43,9 +43,9 @@ namespace AutoUpdater
 
             // Dispose runs after the message loop ends, releasing the child controllers and the
             // form.
-            using (MainController program = new MainController())
+            using (MainController controller = new MainController())
             {
-                program.Execute();
+                controller.Execute();
             }
         }
     }
