@@ -13,7 +13,7 @@ namespace AutoUpdater.Library.Settings
         private const string LAST_UPDATE = "lastUpdate";
         private const string PERIODICALLY_CHECK = "periodicallyCheck";
         private const string LOAD_ON_STARTUP = "loadOnStartup";
-        private const string CHECK_UPDATE_PATH = "updateUrl";
+        private const string UPDATE_URL = "updateUrl";
 
         [ConfigurationProperty(PERIODICALLY_CHECK, IsRequired = false, DefaultValue = "false")]
         public bool PeriodicallyCheck
@@ -31,11 +31,11 @@ namespace AutoUpdater.Library.Settings
             set { base[LOAD_ON_STARTUP] = value; }
         }
 
-        [ConfigurationProperty(CHECK_UPDATE_PATH, IsRequired = false, DefaultValue = "")]
+        [ConfigurationProperty(UPDATE_URL, IsRequired = false, DefaultValue = "")]
         public string UpdateUrl
         {
-            get { return base[CHECK_UPDATE_PATH].ToString(); }
-            set { base[CHECK_UPDATE_PATH] = value; }
+            get { return base[UPDATE_URL].ToString(); }
+            set { base[UPDATE_URL] = value; }
         }
 
         [ConfigurationProperty(LAST_UPDATE, IsRequired = false, DefaultValue = (long)0)]
