@@ -6,7 +6,7 @@ namespace AutoUpdater.Library.Interfaces
 {
     public interface ISettingsConfigurator
     {
-        string GetUrl(string serverUrlUpdater);
+        string GetUrl(string serverUpdaterUrl);
         DateTime GetLastCheckTime();
         /// <summary>
         /// Takes no argument, so the implementation decides which time to record.

@@ -27,9 +27,9 @@ namespace AutoUpdater.Library.Settings
             _settingsManager.Save();
         }
 
-        public string GetUrl(string serverUrlUpdater)
+        public string GetUrl(string serverUpdaterUrl)
         {
-            return String.IsNullOrEmpty(Section.UpdateUrl) ? serverUrlUpdater : Section.UpdateUrl;
+            return String.IsNullOrEmpty(Section.UpdateUrl) ? serverUpdaterUrl : Section.UpdateUrl;
         }
 
         public DateTime GetLastCheckTime()
